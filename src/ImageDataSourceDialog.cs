@@ -370,7 +370,7 @@ namespace PropertiesDialogs
             // For Binary the picture is stored in the column itself, so the path, extension and
             // name controls do not apply.
             bool isBinary = ((string)cmbColumnTypes.SelectedItem).ToUpper() == "BINARY";
-            imageNameSelector.Enabled = !isBinary;
+            imageNameSelector.SetUpUI(isBinary);
             chSaveFullPath.Enabled = !isBinary;
             txtInitPath.Enabled = !isBinary;
             butBrowse.Enabled = !isBinary;
