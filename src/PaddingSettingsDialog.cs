@@ -145,6 +145,7 @@ namespace PropertiesDialogs
             catch (Exception ex)
             {
                 MessageBox.Show("Error while loading data: " + ex.Message, "Connection error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                this.DialogResult = DialogResult.Cancel;
                 Close();
             }
         }
@@ -304,8 +305,8 @@ namespace PropertiesDialogs
             var currCell = this.dataGridView1.CurrentCell;
             if (currCell != null)
             {
-                // Removing the grid row deletes the bound row from the table through the view.
-                this.dataGridView1.Rows.RemoveAt(currCell.RowIndex);
+                // The bound row is deleted from the table, and the view removes its grid row.
+                this.table.Rows.RemoveAt(currCell.RowIndex);
             }
         }
 
