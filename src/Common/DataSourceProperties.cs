@@ -66,7 +66,6 @@ namespace Common
 
         public partial class TBL_ImagePropertiesDataTable : DataTable
         {
-
             public TBL_ImagePropertiesDataTable()
             {
                 this.TableName = "TBL_ImageProperties";
@@ -103,7 +102,6 @@ namespace Common
 
         public partial class ImageColumnNamesDataTable : DataTable
         {
-
             public ImageColumnNamesDataTable()
             {
                 this.TableName = "ImageColumnNames";
@@ -146,7 +144,6 @@ namespace Common
 
         public partial class TBL_LabelPropertiesDataTable : DataTable
         {
-
             public TBL_LabelPropertiesDataTable()
             {
                 this.TableName = "TBL_LabelProperties";
