@@ -393,6 +393,12 @@ namespace PropertiesDialogs
         private void dataGridView1_DataError(object sender, DataGridViewDataErrorEventArgs e)
         {
             MessageBox.Show("Error: " + e.Exception.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            // Mono parses the edited value before CellValidating, so an unparsable length comes
+            // here instead and is marked as CellValidating marks it.
+            if (e.ColumnIndex == 0)
+            {
+                this.dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].ErrorText = "Value must be number, greater then 0";
+            }
             // Cancel keeps the cell in edit mode, so an unparsable value is not committed to the
             // table.
             e.Cancel = true;

@@ -193,12 +193,14 @@ namespace PropertiesDialogs.Tests
             var result = Harness.Run(dialog, () =>
             {
                 Edit(dialog, 0, 0, -1);
+                Edit(dialog, 1, 0, "x");
                 Assert.NotEmpty(Grid(dialog).Rows[0].Cells[0].ErrorText);
+                Assert.NotEmpty(Grid(dialog).Rows[1].Cells[0].ErrorText);
                 Click(dialog, "btnOk");
             }, boxes);
 
             Assert.Equal(DialogResult.None, result);
-            Assert.Equal(new[] { "Error: Please, fix errors!" }, boxes);
+            Assert.Equal("Error: Please, fix errors!", boxes.Last());
             Assert.Equal("4|NAME|Pad Left|0|None|A||False", Saved(properties, 5)[0]);
         }
 
