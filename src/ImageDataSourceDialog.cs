@@ -230,9 +230,9 @@ namespace PropertiesDialogs
 
         /// <summary>
         /// Copies the controls into the row and then replaces the name columns. Errors are logged
-        /// and shown, and the dialog still closes as OK.
+        /// and shown, and false keeps the dialog open.
         /// </summary>
-        private void AddExpression()
+        private bool AddExpression()
         {
             try
             {
@@ -242,7 +242,7 @@ namespace PropertiesDialogs
                 }
 
                 DataSourcePropertyRow.DATA_SOURCE = 0;
-                DataSourcePropertyRow.DS_COLUMN_NAME = cmbDSColumns.SelectedItem.ToString();
+                DataSourcePropertyRow.DS_COLUMN_NAME = cmbDSColumns.Text;
                 // The combo index is mapped back through the enum values, because the combo holds
                 // names in declaration order and not numeric values. Example: a selected index of
                 // 1 stores the value of the second declared member.
@@ -259,8 +259,10 @@ namespace PropertiesDialogs
             {
                 log.Debug(ex); 
                 MessageBox.Show("Error: " + ex.Message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Stop);
-                return;
+                return false;
             }
+
+            return true;
         }
 
         private void btnOk_Click(object sender, EventArgs e)
@@ -271,8 +273,10 @@ namespace PropertiesDialogs
             {
                 if (this.ValidateInitPathValue())
                 {
-                    this.AddExpression();
-                    this.DialogResult = DialogResult.OK;
+                    if (this.AddExpression())
+                    {
+                        this.DialogResult = DialogResult.OK;
+                    }
                 }
             }
             else
@@ -307,7 +311,7 @@ namespace PropertiesDialogs
                     string columnName = path.Key;
                     string location = path.Value.Key;
                     int locationCount = path.Value.Value;
-                    if (cmbDSColumns.SelectedItem.ToString().Equals(columnName))
+                    if (cmbDSColumns.Text.Equals(columnName))
                     {
                         if (!txtInitPath.Text.Equals(location))
                         {

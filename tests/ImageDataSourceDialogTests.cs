@@ -309,6 +309,19 @@ namespace PropertiesDialogs.Tests
 
             Assert.Equal(DialogResult.OK, Harness.Run(dialog, () => Click(dialog, "butOk"), boxes));
             Assert.Equal("/photos", row.DS_INIT_PATH);
+
+            // Typing in the column combo clears its selection; the typed name is checked and saved.
+            var typed = Dialog(properties, row);
+            typed.ImagePanel = PanelTypes.Form;
+            typed.CardImagesSourceWithPath = sources;
+            Assert.Equal(DialogResult.OK, Harness.Run(typed, () =>
+            {
+                var columns = Harness.Find<ComboBox>(typed, "cmbDSColumns");
+                columns.SelectedIndex = -1;
+                columns.Text = "IMAGE_FILE";
+                Click(typed, "butOk");
+            }, boxes));
+            Assert.Equal("IMAGE_FILE", row.DS_COLUMN_NAME);
             Assert.Empty(boxes);
 
             var unset = Dialog(properties, row);
