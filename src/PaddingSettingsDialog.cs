@@ -82,8 +82,13 @@ namespace PropertiesDialogs
                     }
                 }
             }
-            catch (Exception)
-            { }
+            catch (Exception ex)
+            {
+                MessageBox.Show("Error while loading data: " + ex.Message, "Connection error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                this.DialogResult = DialogResult.Cancel;
+                Close();
+                return;
+            }
 
             // This must run after columnNames is filled, because the combo box receives a copy of
             // the names made at this moment.
@@ -200,13 +205,15 @@ namespace PropertiesDialogs
 
             textColumn.HeaderText = caption;
             textColumn.DataPropertyName = columnName;
+            // Grid rows are read and moved by their table index, so the grid keeps the table's order.
+            textColumn.SortMode = DataGridViewColumnSortMode.NotSortable;
 
             return textColumn;
         }
 
         /// <summary>
-        /// Cell errors come only from CellValidating on the length column, so any ErrorText left on
-        /// a cell blocks saving.
+        /// Cell errors are set only on the length column, by CellValidating or DataError, so any
+        /// ErrorText left on a cell blocks saving.
         /// </summary>
         private void btnOk_Click(object sender, EventArgs e)
         {
@@ -438,8 +445,8 @@ namespace PropertiesDialogs
                 if (this.columnMaxLenghts.ContainsKey(columnName))
                 {
                     // This reads the table value, so a length still being typed in column 0 does
-                    // not count here.
-                    var realLenght = (int)this.table.Rows[e.RowIndex][0];
+                    // not count here. An emptied length, stored as DBNull, counts as 0.
+                    var realLenght = this.table.Rows[e.RowIndex][0] as int? ?? 0;
                     var maxLenght = this.columnMaxLenghts[columnName];
                     this.table.Rows[e.RowIndex][0] = realLenght <= maxLenght ? realLenght : maxLenght;
                 }

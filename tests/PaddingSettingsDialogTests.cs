@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Common;
 using Xunit;
@@ -121,8 +122,11 @@ namespace PropertiesDialogs.Tests
                 Click(dialog, "removeRowButton");
                 grid.CurrentCell = grid.Rows[0].Cells[0];
                 Click(dialog, "downButton");
-                Assert.Equal(new[] { "6|CODE|Pad Right|*|Left|B|>|True", "4|NAME|Pad Left|0|None|A||False" }, Shown(dialog));
                 Assert.Equal(1, grid.CurrentCell.RowIndex);
+                // A header click leaves the order as it is, which the buttons and OK rest on.
+                typeof(DataGridView).GetMethod("OnColumnHeaderMouseClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(grid, new object[] { new DataGridViewCellMouseEventArgs(0, -1, 0, 0, new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0)) });
+                Assert.Equal(new[] { "6|CODE|Pad Right|*|Left|B|>|True", "4|NAME|Pad Left|0|None|A||False" }, Shown(dialog));
             }, boxes);
 
             Assert.Empty(boxes);
@@ -205,28 +209,17 @@ namespace PropertiesDialogs.Tests
         }
 
         [Fact]
-        public void FailingQuery_LeavesOnlyNoneButLoadsTheRules()
+        public void LoadErrors_ShowTheErrorAndClose()
         {
-            var properties = new DataSourceProperties();
-            AddRule(properties, 5, 0, "--- None ---", "Pad Right", "*", "Left", "B", ">", true);
-            var dialog = Dialog(properties, 5, "SELECT * FROM MISSING");
+            var failing = Dialog(Rules(), 5, "SELECT * FROM MISSING");
+            Assert.Equal(DialogResult.Cancel, Harness.Run(failing, () => { }, boxes));
+            var missing = Dialog(null, 5);
+            Assert.Equal(DialogResult.Cancel, Harness.Run(missing, () => { }, boxes));
 
-            Harness.Run(dialog, () =>
-            {
-                Assert.Equal(new[] { "--- None ---" }, ((DataGridViewComboBoxColumn)Grid(dialog).Columns[1]).Items.Cast<string>());
-                Assert.Equal(new[] { "0|--- None ---|Pad Right|*|Left|B|>|True" }, Shown(dialog));
-            }, boxes);
-
-            Assert.Empty(boxes);
-        }
-
-        [Fact]
-        public void MissingProperties_ShowsTheLoadErrorAndCloses()
-        {
-            var dialog = Dialog(null, 5);
-
-            Assert.Equal(DialogResult.Cancel, Harness.Run(dialog, () => { }, boxes));
-            Assert.Equal(new[] { "Connection error: Error while loading data: DataSourceProperties cannot be NULL!" }, boxes);
+            Assert.Equal(2, boxes.Count);
+            Assert.StartsWith("Connection error: Error while loading data: ", boxes[0]);
+            Assert.Contains("MISSING", boxes[0]);
+            Assert.Equal("Connection error: Error while loading data: DataSourceProperties cannot be NULL!", boxes[1]);
         }
     }
 }
