@@ -105,17 +105,17 @@ namespace PropertiesDialogs
             foreach (ListViewItem item in columnsListView.Items)
             {
                 bool isChecked = false;
-                bool columnChecked = false;
+                bool isStored = false;
                 foreach (ImageColumnNamesRow autoColumn in columnNames)
                 {
                     if (autoColumn.COLUMN_NAME == item.Text)
                     {
                         isChecked = autoColumn.IS_CHECKED;
-                        columnChecked = true;
+                        isStored = true;
                         break;
                     }
                 }
-                if (!columnChecked && primaryKeyList.Contains(item.Text))
+                if (!isStored && primaryKeyList.Contains(item.Text))
                 {
                     isChecked = true;
                 }
@@ -133,9 +133,8 @@ namespace PropertiesDialogs
             DataSourcePropertyRow.ED_PREFIX = this.txtPrefix.Text.Trim();
 
             DataRow[] columnNames = DataSourceProperties.ImageColumnNames.Select(String.Format("IMAGE_PROPERTY_ID='{0}'",DataSourcePropertyRow.id));
-            foreach (var row1 in columnNames)
+            foreach (ImageColumnNamesRow row in columnNames)
             {
-                ImageColumnNamesRow row = (ImageColumnNamesRow)row1;
                 DataSourceProperties.ImageColumnNames.RemoveImageColumnNamesRow(row);
                 // AcceptChanges after each removal detaches the deleted row at once, so the rows
                 // added below do not sit beside pending deletions.
@@ -161,12 +160,12 @@ namespace PropertiesDialogs
 
         private void upButton_Click(object sender, EventArgs e)
         {
-            ListView.SelectedListViewItemCollection selectedItem = columnsListView.SelectedItems;
+            ListView.SelectedListViewItemCollection selectedItems = columnsListView.SelectedItems;
             // MultiSelect is off, so only the first selected item moves. At the top or bottom edge
             // nothing happens.
-            if (selectedItem != null && selectedItem.Count > 0)
+            if (selectedItems != null && selectedItems.Count > 0)
             {
-                ListViewItem item = selectedItem[0];
+                ListViewItem item = selectedItems[0];
                 int index = columnsListView.Items.IndexOf(item);
                 if (index > 0)
                 {
@@ -180,10 +179,10 @@ namespace PropertiesDialogs
 
         private void downButton_Click(object sender, EventArgs e)
         {
-            ListView.SelectedListViewItemCollection selectedItem = columnsListView.SelectedItems;
-            if (selectedItem != null && selectedItem.Count > 0)
+            ListView.SelectedListViewItemCollection selectedItems = columnsListView.SelectedItems;
+            if (selectedItems != null && selectedItems.Count > 0)
             {
-                ListViewItem item = selectedItem[0];
+                ListViewItem item = selectedItems[0];
                 int index = columnsListView.Items.IndexOf(item);
                 if (index < columnsListView.Items.Count - 1)
                 {
