@@ -20,7 +20,7 @@ namespace PropertiesDialogs
         private Button downButton;
 
         private readonly List<string> columnNames = new List<string>();
-        private readonly Dictionary<string, int> columnMaxLenghts = new Dictionary<string, int>();
+        private readonly Dictionary<string, int> columnMaxLengths = new Dictionary<string, int>();
 
         private System.ComponentModel.IContainer components = null;
 
@@ -35,7 +35,7 @@ namespace PropertiesDialogs
 
         public DataSourceProperties DataSourceProperties { get; set; }
 
-        private void dlgPaddingSettings_Load(object sender, EventArgs e)
+        private void PaddingSettingsDialog_Load(object sender, EventArgs e)
         {
             this.LoadData();
         }
@@ -45,9 +45,9 @@ namespace PropertiesDialogs
             this.dataGridView1.Columns.Clear();
             this.dataGridView1.Rows.Clear();
             this.columnNames.Clear();
-            this.columnMaxLenghts.Clear();
+            this.columnMaxLengths.Clear();
             // Index 0 is the placeholder that new rows start with. It never enters
-            // columnMaxLenghts, so choosing it resets the row's length to 0 when the edit ends.
+            // columnMaxLengths, so choosing it resets the row's length to 0 when the edit ends.
             this.columnNames.Add("--- None ---");
             try
             {
@@ -76,7 +76,7 @@ namespace PropertiesDialogs
                                 // A provider reports MaxLength -1 when it has no limit or the type
                                 // is not text, so such columns are stored as 0, which later clamps
                                 // any length picked for them to 0.
-                                this.columnMaxLenghts[column.ColumnName] = column.MaxLength > 0 ? column.MaxLength : 0;
+                                this.columnMaxLengths[column.ColumnName] = column.MaxLength > 0 ? column.MaxLength : 0;
                             }
                         }
                     }
@@ -119,21 +119,21 @@ namespace PropertiesDialogs
 
                 foreach (DataSourceProperties.TBL_LabelPropertiesRow row in data)
                 {
-                    object[] objarr = new object[8];
-                    objarr[0] = row.DATA_LENGHT;
-                    objarr[1] = row.DATA_COLUMN_NAME;
-                    objarr[2] = row.PADDING_DIRECTION;
-                    objarr[3] = row.PADDING_CHAR;
-                    objarr[4] = row.CUT_DIRECTION;
-                    objarr[5] = row.PREFIX_VALUE;
-                    objarr[6] = row.SUFFIX_VALUE;
+                    object[] rowValues = new object[8];
+                    rowValues[0] = row.DATA_LENGHT;
+                    rowValues[1] = row.DATA_COLUMN_NAME;
+                    rowValues[2] = row.PADDING_DIRECTION;
+                    rowValues[3] = row.PADDING_CHAR;
+                    rowValues[4] = row.CUT_DIRECTION;
+                    rowValues[5] = row.PREFIX_VALUE;
+                    rowValues[6] = row.SUFFIX_VALUE;
                     // A properties set without IS_REVERT_DATA leaves slot 7 null, so the row
                     // stores DBNull there.
                     if (this.DataSourceProperties.TBL_LabelProperties.Columns.Contains("IS_REVERT_DATA"))
                     {
-                        objarr[7] = row.IS_REVERT_DATA;
+                        rowValues[7] = row.IS_REVERT_DATA;
                     }
-                    table.Rows.Add(objarr);
+                    table.Rows.Add(rowValues);
                 }
 
                 // An empty rule list is opened with one default row, so the grid is never empty on
@@ -157,17 +157,17 @@ namespace PropertiesDialogs
 
         private void ConfigureColumns()
         {
-            var col1 = CreateTextColumn("DATA_LENGHT", "Data Lenght");
-            col1.ValueType = typeof(int);
+            var lengthColumn = CreateTextColumn("DATA_LENGHT", "Data Lenght");
+            lengthColumn.ValueType = typeof(int);
             // Two digits limit typed lengths to the range 0 to 99.
-            col1.MaxInputLength = 2;
-            this.dataGridView1.Columns.Add(col1);
+            lengthColumn.MaxInputLength = 2;
+            this.dataGridView1.Columns.Add(lengthColumn);
             this.dataGridView1.Columns.Add(CreateComboBoxColumn("DATA_COLUMN_NAME", "Column Name", this.columnNames.ToArray()));
             this.dataGridView1.Columns.Add(CreateComboBoxColumn("PADDING_DIRECTION", "Padding Direction", "Pad Left", "Pad Right", "No Padding"));
-            var col2 = CreateTextColumn("PADDING_CHAR", "Padding Char");
+            var paddingCharColumn = CreateTextColumn("PADDING_CHAR", "Padding Char");
             // The padding is a single character.
-            col2.MaxInputLength = 1;
-            this.dataGridView1.Columns.Add(col2);
+            paddingCharColumn.MaxInputLength = 1;
+            this.dataGridView1.Columns.Add(paddingCharColumn);
             this.dataGridView1.Columns.Add(CreateComboBoxColumn("CUT_DIRECTION", "Cut Direction", "None", "Left", "Right"));
             this.dataGridView1.Columns.Add(CreateTextColumn("PREFIX_VALUE", "Prefix Value"));
             this.dataGridView1.Columns.Add(CreateTextColumn("SUFFIX_VALUE", "Sufix Value"));
@@ -344,15 +344,13 @@ namespace PropertiesDialogs
                     this.table.Rows.Clear();
                     for (int j = 0; j < i - 1; j++)
                     {
-                        object[] item = list[j];
-                        this.table.Rows.Add(item);
+                        this.table.Rows.Add(list[j]);
                     }
                     this.table.Rows.Add(list[i]);
                     this.table.Rows.Add(list[i - 1]);
                     for (int j = i + 1; j < list.Count; j++)
                     {
-                        object[] item = list[j];
-                        this.table.Rows.Add(item);
+                        this.table.Rows.Add(list[j]);
                     }
                     // The rebuild resets the current cell, so the cursor is placed on the moved
                     // row again.
@@ -382,15 +380,13 @@ namespace PropertiesDialogs
                     this.table.Rows.Clear();
                     for (int j = 0; j < i; j++)
                     {
-                        object[] item = list[j];
-                        this.table.Rows.Add(item);
+                        this.table.Rows.Add(list[j]);
                     }
                     this.table.Rows.Add(list[i + 1]);
                     this.table.Rows.Add(list[i]);
                     for (int j = i + 2; j < list.Count; j++)
                     {
-                        object[] item = list[j];
-                        this.table.Rows.Add(item);
+                        this.table.Rows.Add(list[j]);
                     }
                     this.dataGridView1.CurrentCell = this.dataGridView1.Rows[i + 1].Cells[0];
                 }
@@ -413,22 +409,18 @@ namespace PropertiesDialogs
 
         private void dataGridView1_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
         {
-            var ColumnIndex = e.ColumnIndex;
-            var rowIndex = e.RowIndex;
-            var formattedValue = e.FormattedValue.ToString();
-
-            if (ColumnIndex == 0)
+            if (e.ColumnIndex == 0)
             {
-                int lenght;
+                int length;
                 // Negative or non-numeric input is flagged, and 0 passes. Setting ErrorText does
                 // not cancel the edit. It only marks the cell so that OK refuses to save.
-                if (!Int32.TryParse(formattedValue, out lenght) || lenght < 0)
+                if (!Int32.TryParse(e.FormattedValue.ToString(), out length) || length < 0)
                 {
-                    this.dataGridView1.Rows[rowIndex].Cells[ColumnIndex].ErrorText = "Value must be number, greater then 0";
+                    this.dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].ErrorText = "Value must be number, greater then 0";
                 }
                 else
                 {
-                    this.dataGridView1.Rows[rowIndex].Cells[ColumnIndex].ErrorText = String.Empty;
+                    this.dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].ErrorText = String.Empty;
                 }
             }
         }
@@ -442,13 +434,13 @@ namespace PropertiesDialogs
             {
                 var columnName = this.dataGridView1.Rows[e.RowIndex].Cells[e.ColumnIndex].FormattedValue.ToString();
 
-                if (this.columnMaxLenghts.ContainsKey(columnName))
+                if (this.columnMaxLengths.ContainsKey(columnName))
                 {
                     // This reads the table value, so a length still being typed in column 0 does
                     // not count here. An emptied length, stored as DBNull, counts as 0.
-                    var realLenght = this.table.Rows[e.RowIndex][0] as int? ?? 0;
-                    var maxLenght = this.columnMaxLenghts[columnName];
-                    this.table.Rows[e.RowIndex][0] = realLenght <= maxLenght ? realLenght : maxLenght;
+                    var realLength = this.table.Rows[e.RowIndex][0] as int? ?? 0;
+                    var maxLength = this.columnMaxLengths[columnName];
+                    this.table.Rows[e.RowIndex][0] = realLength <= maxLength ? realLength : maxLength;
                 }
                 else
                 {
@@ -600,7 +592,7 @@ namespace PropertiesDialogs
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Data Source Filter Settings";
-            this.Load += new System.EventHandler(this.dlgPaddingSettings_Load);
+            this.Load += new System.EventHandler(this.PaddingSettingsDialog_Load);
             ((System.ComponentModel.ISupportInitialize)(this.dataGridView1)).EndInit();
             this.panel1.ResumeLayout(false);
             this.ResumeLayout(false);
