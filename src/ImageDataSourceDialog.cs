@@ -53,7 +53,7 @@ namespace PropertiesDialogs
 
         public PanelTypes ImagePanel { get; set; } 
 
-        private Common.ProjectConnectionSettings connectionSettings = null;
+        private ProjectConnectionSettings connectionSettings = null;
 
         private bool newLocationSet = false;
 
@@ -111,7 +111,7 @@ namespace PropertiesDialogs
             }
         }
 
-        private void dlgImageDataSource_Load(object sender, EventArgs e)
+        private void ImageDataSourceDialog_Load(object sender, EventArgs e)
         {
             // The row is loaded into the controls only when the query schema was read, because the
             // column combo and name list come from that schema.
@@ -200,8 +200,7 @@ namespace PropertiesDialogs
                     {
                         for (int i = 0; i < ds.Tables[0].PrimaryKey.Length; i++)
                         {
-                            string primaryKey = ds.Tables[0].PrimaryKey[i].ColumnName;
-                            primaryKeyList.Add(primaryKey);
+                            primaryKeyList.Add(ds.Tables[0].PrimaryKey[i].ColumnName);
                         }
                     }
                 }
@@ -222,7 +221,6 @@ namespace PropertiesDialogs
             finally
             {
                 conn.Dispose();
-                conn = null;
             }
 
             return ok;
@@ -583,7 +581,7 @@ namespace PropertiesDialogs
             this.Name = "ImageDataSourceDialog";
             this.StartPosition = FormStartPosition.CenterParent;
             this.Text = "Image Data Source";
-            this.Load += new EventHandler(this.dlgImageDataSource_Load);
+            this.Load += new EventHandler(this.ImageDataSourceDialog_Load);
             this.panel1.ResumeLayout(false);
             this.gbDataSource.ResumeLayout(false);
             this.gbDataSource.PerformLayout();
